@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public enum JsonEnum
+{
+    LocalizationDataJson
+} 
+
+public enum LocalizationDataJsonEnum
+{
+    LocalizationDataJson
+}
