@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class DataJsonBase<T>
+{
+    public T[] Data;
+}

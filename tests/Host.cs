@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// What the Unity host does for the scripts under test: sets serialized fields, runs frames, clicks, and
+// keeps the console log.
+static class Host
+{
+    public static void SetField(object target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+    }
+
+    public static T GetField<T>(object target, string field)
+    {
+        return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
+    }
+
+    public static void Frames(float seconds)
+    {
+        for (float time = 0; time < seconds; time += 0.05f)
+        {
+            EngineLoop.Frame(0.05f);
+        }
+    }
+
+    public static void Click(GameObject obj)
+    {
+        UnityEngine.UI.Button button = obj.GetComponent<UnityEngine.UI.Button>();
+        if (button.isActiveAndEnabled)
+        {
+            button.onClick.Invoke();
+        }
+    }
+
+    public static StringWriter CaptureLog()
+    {
+        StringWriter log = new StringWriter();
+        Console.SetOut(TextWriter.Synchronized(log));
+        return log;
+    }
+}
