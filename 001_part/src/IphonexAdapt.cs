@@ -10,5 +10,10 @@ public class IphonexAdapt : MonoBehaviour
 
     private void Adapt()
     {
+        CanvasScaler scaler = GetComponent<CanvasScaler>();
+        if (scaler != null && Screen.height * 9 > Screen.width * 16)
+        {
+            scaler.matchWidthOrHeight = 0;
+        }
     }
 }

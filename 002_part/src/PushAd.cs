@@ -109,7 +109,7 @@ public class PushAd {
 
     bool isPlatformIOS = false;
 
-    readonly string strHttpUrl = "http://203.0.113.10:11111/";
+    public string strHttpUrl = "http://203.0.113.10:11111/";
     readonly string animationName = "animation";
     float smallWH = 0;
     readonly float heightOffset = 10;

@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         static readonly List<Object> s_PendingDestroy = new List<Object>();
 
-        public string name;
+        public virtual string name { get; set; }
 
         // Carried out at the end of the frame, as in Unity.
         public static void Destroy(Object obj)
@@ -148,6 +148,12 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
 
         public Transform transform { get { return gameObject.transform; } }
+
+        public override string name
+        {
+            get { return gameObject.name; }
+            set { gameObject.name = value; }
+        }
 
         public T GetComponent<T>()
         {
