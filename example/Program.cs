@@ -3,8 +3,10 @@
 // scene's buttons call, advances frames and prints what happened.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using Spine.Unity;
 using Toolkit;
 using UnityEngine;
 using UnityEngine.UI;
@@ -23,8 +25,9 @@ static class Program
             case "label": Label(words, options); return 0;
             case "skin": Skin((SkinType)Enum.Parse(typeof(SkinType), words[0])); return 0;
             case "adapt": Adapt(int.Parse(words[0]), int.Parse(words[1])); return 0;
+            case "pushad": return Pushad(words[0], words.Contains("ios"), options.GetValueOrDefault("installed", "").Split(','), options.GetValueOrDefault("data", Path.Combine(Path.GetTempPath(), "pushad-data")));
         }
-        Console.WriteLine("usage: panel | home|gameover audio=on|off shake=on|off ad=on|off | label KEY [VALUE] [lang=LANGUAGE] | skin DAY|NIGHT | adapt WIDTH HEIGHT");
+        Console.WriteLine("usage: panel | home|gameover audio=on|off shake=on|off ad=on|off | label KEY [VALUE] [lang=LANGUAGE] | skin DAY|NIGHT | adapt WIDTH HEIGHT | pushad URL [ios] [installed=PKG,...] [data=DIR]");
         return 1;
     }
 
@@ -196,5 +199,85 @@ static class Program
         canvasObj.AddComponent<IphonexAdapt>();
         canvasObj.SetActive(true);
         Console.WriteLine("screen " + width + "x" + height + ": matchWidthOrHeight = " + scaler.matchWidthOrHeight);
+    }
+
+    static bool WaitUntilCanShow(PushAd ad)
+    {
+        for (int i = 0; i < 150 && !ad.IsCanShow(); i++)
+        {
+            System.Threading.Thread.Sleep(100);
+        }
+        Console.WriteLine(ad.IsCanShow() ? "ready" : "not ready after 15 s, giving up");
+        return ad.IsCanShow();
+    }
+
+    static void PrintObjects(Transform parent, string indent)
+    {
+        foreach (Transform child in parent)
+        {
+            Button button = child.GetComponent<Button>();
+            SkeletonGraphic skeleton = child.GetComponent<SkeletonGraphic>();
+            Console.WriteLine(indent + child.name + (child.gameObject.activeSelf ? "" : " (inactive)")
+                + (skeleton != null && skeleton.material != null ? " spine=" + skeleton.material.mainTexture.name : "")
+                + (button != null ? " button " + (button.enabled ? "enabled" : "disabled") : ""));
+            PrintObjects(child, indent + "  ");
+        }
+    }
+
+    // The game's part: callbacks, Init, then Show, clicks, the small window, a forced click and a refresh.
+    static int Pushad(string url, bool ios, string[] installed, string data)
+    {
+        Directory.CreateDirectory(data);
+        Application.persistentDataPath = data;
+        PushAd ad = PushAd.GetInstance();
+        ad.strHttpUrl = url.TrimEnd('/') + "/";
+        ad.logLevel = PushAd.LogLevel.LogLevel_Debug;
+        ad.gameClick = (name, iosAppID) => Console.WriteLine("gameClick " + name + " " + iosAppID);
+        ad.gameClose = (name, iosAppID) => Console.WriteLine("gameClose " + name + " " + iosAppID);
+        ad.gamePrivacy = (name, iosAppID) => Console.WriteLine("gamePrivacy " + name + " " + iosAppID);
+        ad.windowGameClick = (name, iosAppID) => Console.WriteLine("windowGameClick " + name + " " + iosAppID);
+        ad.gameIsInstallApp = package => installed.Contains(package) ? 1 : 0;
+        ad.Init(ios);
+        if (!WaitUntilCanShow(ad))
+        {
+            return 1;
+        }
+
+        ad.Show();
+        Frames(2);
+        GameObject canvas = GameObject.Find("PushAdCanvas");
+        Console.WriteLine("current game: " + ad.GetCurrentGameName());
+        PrintObjects(canvas.transform, "  ");
+        Click(canvas.transform.Find("Play").gameObject);
+        Click(canvas.transform.Find("Close").gameObject);
+        Click(canvas.transform.Find("Privacy").gameObject);
+        Transform content = canvas.transform.Find("PushAdScroll").Find("ViewPort").Find("Content");
+        if (content.childCount > 0)
+        {
+            Click(content.GetChild(0).gameObject);
+            Frames(2);
+            Console.WriteLine("current game: " + ad.GetCurrentGameName());
+        }
+
+        GameObject window = ad.GetWindowGame();
+        if (window != null)
+        {
+            UnityEngine.Video.VideoPlayer video = window.GetComponent<UnityEngine.Video.VideoPlayer>();
+            Console.WriteLine("window: " + window.name + (video != null ? " video=" + video.url : ""));
+            Click(window);
+        }
+        ad.ForceClickGame();
+
+        ad.HideAndRefresh();
+        if (!WaitUntilCanShow(ad))
+        {
+            return 1;
+        }
+        ad.Show();
+        Frames(2);
+        Console.WriteLine("after HideAndRefresh and Show, current game: " + ad.GetCurrentGameName() + ", shown: " + canvas.activeSelf);
+        ad.Hide();
+        Console.WriteLine("after Hide, shown: " + canvas.activeSelf);
+        return 0;
     }
 }

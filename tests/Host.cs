@@ -22,7 +22,7 @@ static class Host
 
     public static void Frames(float seconds)
     {
-        for (float time = 0; time < seconds; time += 0.05f)
+        for (int frame = (int)Math.Round(seconds / 0.05f); frame > 0; frame--)
         {
             EngineLoop.Frame(0.05f);
         }

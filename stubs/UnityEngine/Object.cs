@@ -57,6 +57,12 @@ namespace UnityEngine
             s_All.Add(this);
         }
 
+        // The host's way to reach an active object by name, as a Unity scene script does.
+        public static GameObject Find(string name)
+        {
+            return s_All.Find(obj => obj.name == name && obj.activeInHierarchy);
+        }
+
         public Transform transform { get; private set; }
 
         public GameObject gameObject { get { return this; } }
