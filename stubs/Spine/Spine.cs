@@ -11,10 +11,6 @@ namespace Spine
 {
     public class TrackEntry
     {
-        public int TrackIndex { get; internal set; }
-
-        public string AnimationName { get; internal set; }
-
         public bool Loop { get; internal set; }
 
         public float Duration { get; internal set; }
@@ -43,7 +39,7 @@ namespace Spine
             {
                 throw new ArgumentException("Animation not found: " + animationName, nameof(animationName));
             }
-            TrackEntry entry = new TrackEntry { TrackIndex = trackIndex, AnimationName = animationName, Loop = loop, Duration = duration };
+            TrackEntry entry = new TrackEntry { Loop = loop, Duration = duration };
             m_Tracks[trackIndex] = entry;
             return entry;
         }
