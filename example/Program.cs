@@ -246,6 +246,11 @@ static class Program
         ad.Show();
         Frames(2);
         GameObject canvas = GameObject.Find("PushAdCanvas");
+        if (canvas == null)
+        {
+            Console.WriteLine("not shown");
+            return 1;
+        }
         Console.WriteLine("current game: " + ad.GetCurrentGameName());
         PrintObjects(canvas.transform, "  ");
         Click(canvas.transform.Find("Play").gameObject);
