@@ -6,7 +6,7 @@ using Xunit;
 public class PanelTests
 {
     [Fact]
-    public void ShowTweensInOnceAndHideTweensOut()
+    public void ShowTweensInOnceAndHideTweensOutUnlessShownAgain()
     {
         GameObject panelObj = new GameObject("Panel");
         GameObject content = new GameObject("Content");
@@ -40,5 +40,15 @@ public class PanelTests
         Assert.False(panelObj.activeSelf);
         Assert.Equal(new Vector3(0, -1500, 0), content.transform.localPosition);
         Assert.Equal(0, shade.color.a);
+
+        panel.Show();
+        Host.Frames(0.55f);
+        panel.Hide();
+        Host.Frames(0.25f);
+        panel.Show(() => shown++);
+        Host.Frames(0.55f);
+        Assert.True(panelObj.activeSelf);
+        Assert.Equal(Vector3.zero, content.transform.localPosition);
+        Assert.Equal(2, shown);
     }
 }

@@ -79,7 +79,7 @@ public class SettingsBarTests
     }
 
     [Fact]
-    public void GameOverSettingOpensRankVibrationSoundAndRefreshResets()
+    public void GameOverSettingOpensRankVibrationSoundRefreshFollowsAndRefreshInitResets()
     {
         Dictionary<string, GameObject> buttons = Build(out GameOverFuntionBtns bar, true, true, true, "NOAD", "NOShake", "Shake", "Audio", "NOAudio", "Restore", "Rank", "Setting");
         bar.Refresh(true);
@@ -91,8 +91,13 @@ public class SettingsBarTests
         AssertOpenAt(buttons["Audio"], 255);
         Assert.Contains("End_Menu", log.ToString());
 
-        MonoSingleton<GameDataManager>.Instance.AD = false;
+        MonoSingleton<GameDataManager>.Instance.Audio = false;
         bar.Refresh();
+        Assert.All(new[] { "Rank", "Shake", "NOAudio" }, name => Assert.True(buttons[name].activeSelf));
+        Assert.False(buttons["Audio"].activeSelf);
+
+        MonoSingleton<GameDataManager>.Instance.AD = false;
+        bar.Refresh(true);
         Assert.All(new[] { "NOAD", "Rank", "Shake", "Audio", "NOShake", "NOAudio", "Restore" }, name => Assert.False(buttons[name].activeSelf));
 
         bar.Setting();

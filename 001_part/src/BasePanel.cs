@@ -175,8 +175,11 @@ public class BasePanel : MonoBehaviour
                 m_FadeOutCallBack();
                 m_FadeOutCallBack = null;
             }
-            m_Tweener = false;
-            UIState(false);
+            if (m_State == false)
+            {
+                m_Tweener = false;
+                UIState(false);
+            }
         });
     }
 }

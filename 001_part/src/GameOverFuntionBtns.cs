@@ -34,7 +34,7 @@ public class GameOverFuntionBtns : MonoBehaviour
 
     public void Refresh(bool init = false)
     {
-        if(init == false)
+        if(init == true)
         {
             m_OpenSetting = false;
             m_NOAudio.gameObject.SetActive(false);
