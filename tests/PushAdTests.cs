@@ -76,7 +76,7 @@ public class PushAdTests : IDisposable
     }
 
     [Fact]
-    public void DownloadsOnlyNewOrChangedGamesAndKeepsTheConfig()
+    public void DownloadsOnlyNewOrChangedGamesAndKeepsTheConfigForAFailedRequest()
     {
         JsonArray games = m_Server.Config["data"].AsArray();
         JsonNode tankBattle = games[2];
@@ -96,6 +96,23 @@ public class PushAdTests : IDisposable
 
         StartReady();
         Assert.Equal(new[] { "config.json" }, m_Server.TakeRequests());
+
+        m_Server.Dispose();
+        StartReady();
+        Assert.Contains("download failed!", m_Log.ToString());
+    }
+
+    [Fact]
+    public void AGameZipTheServerLacksFailsTheDownloadAtOnce()
+    {
+        JsonNode missing = m_Server.Config["data"][2].DeepClone();
+        missing["name"] = "Missing";
+        m_Server.Config["data"].AsArray().Add(missing);
+        PushAd ad = Start();
+        WaitUntil(() => m_Log.ToString().Contains("save zip failed!"));
+        Assert.Contains("save zip failed!", m_Log.ToString());
+        Assert.False(File.Exists(Path.Combine(m_Data, "config.json")));
+        Assert.False(ad.IsCanShow());
     }
 
     [Fact]

@@ -156,9 +156,9 @@ public class PushAd {
         request.Timeout = 10000;
         request.ReadWriteTimeout = 10000;
         try {
-            System.Net.HttpWebResponse response = (System.Net.HttpWebResponse)request.GetResponse();
+            using System.Net.HttpWebResponse response = (System.Net.HttpWebResponse)request.GetResponse();
             if (200 == (int)response.StatusCode) {
-                System.IO.StreamReader reader = new System.IO.StreamReader(response.GetResponseStream());
+                using System.IO.StreamReader reader = new System.IO.StreamReader(response.GetResponseStream());
                 string strHttpFileContent = reader.ReadToEnd();
 
                 //download
@@ -301,6 +301,9 @@ public class PushAd {
             if (LogLevel.LogLevel_Debug == logLevel) {
                 Debug.Log(ex.ToString());
             }
+            if (System.IO.File.Exists(rootPath + "/config.json")) {
+                ThreadReadFile();
+            }
         }
     }
 
@@ -341,6 +344,7 @@ public class PushAd {
             }
         }
         catch (Exception ex) {
+            ((RequestState)asynchronousResult.AsyncState).isFinish = true;
             if (LogLevel.LogLevel_Debug == GetInstance().logLevel) {
                 Debug.Log(ex.ToString());
             }
@@ -860,6 +864,7 @@ public class PushAd {
                             if (null != packageNameProp) {
                                 if (gameIsInstallApp(packageNameProp.Value) != 0) {
                                     tmpListGameIndex.RemoveAt(nIndex);
+                                    i--;
                                     continue;
                                 }
                             }
@@ -1802,6 +1807,9 @@ public class PushAd {
                 if (!string.IsNullOrEmpty(entry.Name)) {
                     fileName = System.IO.Path.Combine(folderName, entry.Name);
                     fileName = fileName.Replace('\\', '/');
+                    if (!System.IO.Path.GetFullPath(fileName).StartsWith(System.IO.Path.GetFullPath(folderName) + System.IO.Path.DirectorySeparatorChar)) {
+                        throw new System.IO.IOException("entry outside the folder: " + entry.Name);
+                    }
 
                     if (fileName.EndsWith("/")) {
                         System.IO.Directory.CreateDirectory(fileName);
