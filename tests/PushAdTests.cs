@@ -241,8 +241,9 @@ public class PushAdTests : IDisposable
         ad.Hide();
         Assert.False(Canvas(ad).gameObject.activeSelf);
 
+        ad.Show();
         ad.HideAndRefresh();
-        Assert.False(ad.IsCanShow());
+        Assert.False(Canvas(ad).gameObject.activeSelf);
         WaitUntil(ad.IsCanShow);
         ad.Show();
         Assert.True(Canvas(ad).gameObject.activeSelf);
