@@ -25,42 +25,42 @@ public class Localization : Singleton<Localization>
 	public Localization ()
 	{
 		language = new Dictionary<string, string>();
-		var jioJson = ReadJson.GetT<LocalizationDataJson>(JsonEnum.LocalizationDataJson.ToString());
+		var dataJson = ReadJson.GetT<LocalizationDataJson>(JsonEnum.LocalizationDataJson.ToString());
 		if (Application.systemLanguage == SystemLanguage.ChineseSimplified
 		    || Application.systemLanguage == SystemLanguage.Chinese)
 		{
-			for (int i = 0; i < jioJson.Data.Length; i++) 
+			for (int i = 0; i < dataJson.Data.Length; i++) 
 			{
-                if (language.ContainsKey(jioJson.Data[i].Key))
+                if (language.ContainsKey(dataJson.Data[i].Key))
                 {
-                    Debug.LogError("Localization Same Key : " + jioJson.Data[i].Key);
+                    Debug.LogError("Localization Same Key : " + dataJson.Data[i].Key);
                     continue;
                 }
-				language.Add (jioJson.Data [i].Key, jioJson.Data [i].Zh);
+				language.Add (dataJson.Data [i].Key, dataJson.Data [i].Zh);
 			}
 		}
 		else if (Application.systemLanguage == SystemLanguage.English)
 		{
-			for (int i = 0; i < jioJson.Data.Length; i++) 
+			for (int i = 0; i < dataJson.Data.Length; i++) 
 			{
-                if (language.ContainsKey(jioJson.Data[i].Key))
+                if (language.ContainsKey(dataJson.Data[i].Key))
                 {
-                    Debug.LogError("Localization Same Key : " + jioJson.Data[i].Key);
+                    Debug.LogError("Localization Same Key : " + dataJson.Data[i].Key);
                     continue;
                 }
-				language.Add (jioJson.Data [i].Key, jioJson.Data [i].En);
+				language.Add (dataJson.Data [i].Key, dataJson.Data [i].En);
 			}
 		}
 		else
 		{
-			for (int i = 0; i < jioJson.Data.Length; i++) 
+			for (int i = 0; i < dataJson.Data.Length; i++) 
 			{
-                if (language.ContainsKey(jioJson.Data[i].Key))
+                if (language.ContainsKey(dataJson.Data[i].Key))
                 {
-                    Debug.LogError("Localization Same Key : " + jioJson.Data[i].Key);
+                    Debug.LogError("Localization Same Key : " + dataJson.Data[i].Key);
                     continue;
                 }
-                language.Add (jioJson.Data [i].Key, jioJson.Data [i].En);
+                language.Add (dataJson.Data [i].Key, dataJson.Data [i].En);
 			}
 		}
 	}

@@ -774,7 +774,7 @@ public class PushAd {
             showNumber = listShowIndex.Count;
         } else {
             //rand and always show
-            int onlyRandCount = 0;
+            int awaysShowGameCount = 0;
             int randGameCount = 0;
             int alwayShowGameCount = 0;
 
@@ -796,7 +796,7 @@ public class PushAd {
                                 }
                             }
                         }
-                        onlyRandCount++;
+                        awaysShowGameCount++;
                     } else {
                         randGameCount++;
                     }
@@ -805,7 +805,7 @@ public class PushAd {
                 }
             }
 
-            if (onlyRandCount < showNumber) {
+            if (awaysShowGameCount < showNumber) {
                 //select random showNumber game from list
                 List<int> tmpListGameIndex = new List<int>();
                 //load index to tmpListGameIndex
@@ -884,7 +884,7 @@ public class PushAd {
                     if (System.IO.File.Exists(rootPath + strAwaysShowIndexFile)) {
                         string strContent = System.IO.File.ReadAllText(rootPath + strAwaysShowIndexFile);
                         index = int.Parse(strContent);
-                        if (index >= onlyRandCount) {
+                        if (index >= awaysShowGameCount) {
                             index = 0;
                         }
                         System.IO.File.WriteAllText(rootPath + strAwaysShowIndexFile, "" + (index + 1));
@@ -922,7 +922,7 @@ public class PushAd {
                                 if (listShowIndex.Count >= showNumber) {
                                     break;
                                 }
-                                if (awaysShowFlagCounter >= onlyRandCount) {
+                                if (awaysShowFlagCounter >= awaysShowGameCount) {
                                     i = -1;
                                     index = 0;
                                     awaysShowFlagCounter = 0;
@@ -1745,24 +1745,24 @@ public class PushAd {
             });
         }
         playObj.SetActive(false);
-        Image imgImageTmp = playObj.GetComponent<Image>();
-        if (null == imgImageTmp) {
-            imgImageTmp = playObj.AddComponent<Image>();
-            imgImageTmp.type = Image.Type.Simple;
+        Image imgPlay = playObj.GetComponent<Image>();
+        if (null == imgPlay) {
+            imgPlay = playObj.AddComponent<Image>();
+            imgPlay.type = Image.Type.Simple;
         }
 
-        texture2DPrivacy = new Texture2D(0, 0);
+        Texture2D texture2DPlay = new Texture2D(0, 0);
         if (currentShowGameIndex < listPlayImg.Count) {
-            if (!texture2DPrivacy.LoadImage(listPlayImg[currentShowGameIndex])) {
+            if (!texture2DPlay.LoadImage(listPlayImg[currentShowGameIndex])) {
                 Debug.LogError("load image error!");
                 return false;
             }
-            imgImageTmp.sprite = Sprite.Create(texture2DPrivacy, new Rect(0, 0, texture2DPrivacy.width, texture2DPrivacy.height), new Vector2(0.5f, 0.5f));
+            imgPlay.sprite = Sprite.Create(texture2DPlay, new Rect(0, 0, texture2DPlay.width, texture2DPlay.height), new Vector2(0.5f, 0.5f));
 
             RectTransform playRT = playObj.GetComponent<RectTransform>();
             if (null != playRT) {
-                playRT.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, texture2DPrivacy.width);
-                playRT.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, texture2DPrivacy.height);
+                playRT.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, texture2DPlay.width);
+                playRT.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, texture2DPlay.height);
             }
         } else {
             Debug.LogError("unexpected error!");
@@ -1863,11 +1863,11 @@ public class PushAd {
     void OnClickGameSmall(int gameIndex) {
         try {
             if (listShowIndex.Count > gameIndex) {
-                int count = listShowIndex[gameIndex];
-                if (listGame.Count > count) {
-                    Json.JsonProperty smallWHProp = listGame[count]["smallWH"];
-                    Json.JsonProperty widthOffsetProp = listGame[count]["widthOffset"];
-                    Json.JsonProperty bottomOffsetProp = listGame[count]["bottomOffset"];
+                int listGameIndex = listShowIndex[gameIndex];
+                if (listGame.Count > listGameIndex) {
+                    Json.JsonProperty smallWHProp = listGame[listGameIndex]["smallWH"];
+                    Json.JsonProperty widthOffsetProp = listGame[listGameIndex]["widthOffset"];
+                    Json.JsonProperty bottomOffsetProp = listGame[listGameIndex]["bottomOffset"];
                     if (null == smallWHProp || null == widthOffsetProp || null == bottomOffsetProp) {
                         Debug.LogError("unexpected error!");
                         return;
@@ -2002,7 +2002,7 @@ public class PushAd {
                 UnityEngine.Object.Destroy(imgTmp);
             }
 
-            RawImage imgTest = videoObj.AddComponent<RawImage>();
+            RawImage imgVideo = videoObj.AddComponent<RawImage>();
             UnityEngine.Video.VideoPlayer videoComp = videoObj.AddComponent<UnityEngine.Video.VideoPlayer>();
             RectTransform rt = (RectTransform)videoObj.transform;
 
@@ -2010,7 +2010,7 @@ public class PushAd {
             rt.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, smallWH);
 
             RenderTexture renTex = RenderTexture.GetTemporary((int)smallWH, (int)smallWH);
-            imgTest.texture = renTex;
+            imgVideo.texture = renTex;
 
             videoComp.source = UnityEngine.Video.VideoSource.Url;
             videoComp.url = url;
