@@ -29,7 +29,7 @@ public class PopupAnimation : MonoBehaviour
 
     private void oncomplete()
     {
-        Button btn = (Button)this.gameObject.GetComponent<Button>();
+        Button btn = this.gameObject.GetComponent<Button>();
         if (null != btn)
             btn.enabled = true;
     }

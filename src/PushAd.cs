@@ -66,7 +66,7 @@ public class PushAd {
             scale.screenMatchMode = CanvasScaler.ScreenMatchMode.MatchWidthOrHeight;
             scale.matchWidthOrHeight = 1;
 
-            GraphicRaycaster raycast = pushadObj.AddComponent<GraphicRaycaster>();
+            pushadObj.AddComponent<GraphicRaycaster>();
 
             if (fScaleWidth >= 1) {
                 scrollWidth = resolution.x - widthOffset * 2;
@@ -697,8 +697,7 @@ public class PushAd {
         if (null == jsonOpenSmallProp) {
             openSmall = false;
         } else {
-            int nOpenSmallTmp = (int)jsonOpenSmallProp.Number;
-            openSmall = (0 == nOpenSmallTmp) ? false : true;
+            openSmall = 0 != (int)jsonOpenSmallProp.Number;
         }
 
         string strFullscreen = "openFullScreen";
@@ -712,8 +711,7 @@ public class PushAd {
         if (null == jsonOpenFullscreenProp) {
             openFullScreen = false;
         } else {
-            int nOpenFullscreenTmp = (int)jsonOpenFullscreenProp.Number;
-            openFullScreen = (0 == nOpenFullscreenTmp) ? false : true;
+            openFullScreen = 0 != (int)jsonOpenFullscreenProp.Number;
         }
 
         Json.JsonProperty jsonDataProp = jsonObj["data"];
@@ -775,8 +773,6 @@ public class PushAd {
         } else {
             //rand and always show
             int awaysShowGameCount = 0;
-            int randGameCount = 0;
-            int alwayShowGameCount = 0;
 
             for (int i = 0; i < totalGameCount; i++) {
                 Json.JsonProperty awaysShowProp = listGame[i]["awaysShow"];
@@ -797,11 +793,7 @@ public class PushAd {
                             }
                         }
                         awaysShowGameCount++;
-                    } else {
-                        randGameCount++;
                     }
-                } else {
-                    randGameCount++;
                 }
             }
 
@@ -927,11 +919,7 @@ public class PushAd {
                                     index = 0;
                                     awaysShowFlagCounter = 0;
                                 }
-                            } else {
-                                randGameCount++;
                             }
-                        } else {
-                            randGameCount++;
                         }
                     }
                 }
@@ -1322,7 +1310,7 @@ public class PushAd {
 
             Mask viewPortMask = viewPortObj.AddComponent<Mask>();
             viewPortMask.showMaskGraphic = false;
-            Image viewPortImage = viewPortObj.AddComponent<Image>();
+            viewPortObj.AddComponent<Image>();
 
             GameObject contentObj = new GameObject();
             contentObj.transform.SetParent(viewPortObj.transform);
@@ -1582,7 +1570,7 @@ public class PushAd {
                         "easetype", iTween.EaseType.easeOutQuint,
                         "islocal", true,
                         "oncomplete", "oncomplete",
-                        "oncompleteparams", index == 0 ? true : false
+                        "oncompleteparams", index == 0
                 ));
             }
         }
