@@ -142,7 +142,7 @@ public class HomeFunctionBtns : MonoBehaviour
                 m_NOShake.transform.DOLocalMove(m_Setting.transform.localPosition, 0.4f);
             }
 
-            m_Setting.transform.DOLocalRotate(new Vector3(0, 0, 0), 0.5f).OnComplete(() =>
+            m_Setting.transform.DOLocalRotate(Vector3.zero, 0.5f).OnComplete(() =>
             {
                 m_Tweener = false;
             });

@@ -52,7 +52,7 @@ public class PushAd {
             fScaleWidth = Screen.width / (resolution.x * (Screen.height / resolution.y));
 
             pushadObj = new GameObject();
-            pushadObj.transform.localPosition = new Vector3(0, 0, 0);
+            pushadObj.transform.localPosition = Vector3.zero;
             pushadObj.name = "PushAdCanvas";
             pushadObj.SetActive(false);
 
@@ -157,7 +157,7 @@ public class PushAd {
         request.ReadWriteTimeout = 10000;
         try {
             using System.Net.HttpWebResponse response = (System.Net.HttpWebResponse)request.GetResponse();
-            if (200 == (int)response.StatusCode) {
+            if (System.Net.HttpStatusCode.OK == response.StatusCode) {
                 using System.IO.StreamReader reader = new System.IO.StreamReader(response.GetResponseStream());
                 string strHttpFileContent = reader.ReadToEnd();
 
@@ -360,7 +360,7 @@ public class PushAd {
         request.ReadWriteTimeout = 10000;
         try {
             System.Net.HttpWebResponse response = (System.Net.HttpWebResponse)request.GetResponse();
-            if (200 == (int)response.StatusCode) {
+            if (System.Net.HttpStatusCode.OK == response.StatusCode) {
                 //read local
                 if (System.IO.File.Exists(rootPath + "/config.json")) {
                     System.IO.StreamReader reader = new System.IO.StreamReader(response.GetResponseStream());
@@ -609,7 +609,7 @@ public class PushAd {
             request.Timeout = 10000;
             request.ReadWriteTimeout = 10000;
             System.Net.HttpWebResponse response = (System.Net.HttpWebResponse)request.GetResponse();
-            if (200 == (int)response.StatusCode) {
+            if (System.Net.HttpStatusCode.OK == response.StatusCode) {
                 byte[] fileBuffer = new byte[response.ContentLength];
                 if (0 >= response.GetResponseStream().Read(fileBuffer, 0, (int)response.ContentLength)) {
                     return false;
@@ -1146,9 +1146,9 @@ public class PushAd {
         if (null == backgroundObj) {
             backgroundObj = new GameObject();
             backgroundObj.transform.SetParent(pushadObj.transform);
-            backgroundObj.transform.localPosition = new Vector3(0, 0, 0);
+            backgroundObj.transform.localPosition = Vector3.zero;
             backgroundObj.name = "Background";
-            backgroundObj.transform.localScale = new Vector3(1, 1, 1);
+            backgroundObj.transform.localScale = Vector3.one;
             RectTransform backgroundRT = backgroundObj.AddComponent<RectTransform>();
             backgroundRT.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, backgroundSize.x);
             backgroundRT.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, backgroundSize.y);
@@ -1175,9 +1175,9 @@ public class PushAd {
         if (null == spineObj) {
             spineObj = new GameObject();
             spineObj.transform.SetParent(pushadObj.transform);
-            spineObj.transform.localPosition = new Vector3(0, 0, 0);
+            spineObj.transform.localPosition = Vector3.zero;
             spineObj.name = "PushAd";
-            spineObj.transform.localScale = new Vector3(1, 1, 1);
+            spineObj.transform.localScale = Vector3.one;
 
             if (fScaleWidth < 1) {
                 spineObj.transform.localScale = new Vector3(fScaleWidth, fScaleWidth, 1);
@@ -1279,7 +1279,7 @@ public class PushAd {
                     playAnimSkeleton.material = dataAssetPlay.atlasAssets[0].materials[0];
                     playAnimSkeleton.Initialize(true);
 
-                    playAnimSkeleton.AnimationState.SetAnimation(0, "animation", false);
+                    playAnimSkeleton.AnimationState.SetAnimation(0, animationName, false);
                     playAnimSkeleton.Update(0);
                 }
             }
@@ -1289,7 +1289,7 @@ public class PushAd {
         if (null == scrollObj) {
             scrollObj = new GameObject();
             scrollObj.transform.SetParent(pushadObj.transform);
-            scrollObj.transform.localPosition = new Vector3(0, 0, 0);
+            scrollObj.transform.localPosition = Vector3.zero;
             scrollObj.name = "PushAdScroll";
         }
         ScrollRect scroll = scrollObj.GetComponent<ScrollRect>();
@@ -1300,7 +1300,7 @@ public class PushAd {
 
             GameObject viewPortObj = new GameObject();
             viewPortObj.transform.SetParent(scrollObj.transform);
-            viewPortObj.transform.localPosition = new Vector3(0, 0, 0);
+            viewPortObj.transform.localPosition = Vector3.zero;
             viewPortObj.name = "ViewPort";
 
             RectTransform viewPortRT = viewPortObj.AddComponent<RectTransform>();
@@ -1314,7 +1314,7 @@ public class PushAd {
 
             GameObject contentObj = new GameObject();
             contentObj.transform.SetParent(viewPortObj.transform);
-            contentObj.transform.localPosition = new Vector3(0, 0, 0);
+            contentObj.transform.localPosition = Vector3.zero;
             contentObj.name = "Content";
             RectTransform contentObjRT = contentObj.AddComponent<RectTransform>();
             contentObjRT.anchorMin = new Vector2(0, 1);
@@ -1350,7 +1350,7 @@ public class PushAd {
             scrollRect.pivot = new Vector2(0.5f, 0.5f);
             scrollRect.anchorMax = new Vector2(0.5f, 0);
             scrollRect.anchorMin = new Vector2(0.5f, 0);
-            scrollRect.localScale = new Vector3(1, 1, 1);
+            scrollRect.localScale = Vector3.one;
             scrollRect.anchoredPosition = new Vector2(0, (fScrollSumHeight / 2f + bottomOffset) * scrollRect.localScale.y);
             scrollRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, scrollWidth);
             scrollRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, fScrollSumHeight);
@@ -1366,7 +1366,7 @@ public class PushAd {
             contentRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, fScrollSumHeight);
         } else {
             RectTransform scrollRect = (RectTransform)scrollObj.transform;
-            scrollRect.localPosition = new Vector3(0, 0, 0);
+            scrollRect.localPosition = Vector3.zero;
             scrollRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, 0);
             scrollRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, 0);
 
@@ -1408,8 +1408,8 @@ public class PushAd {
 
                 GameObject gameObjTmp = new GameObject(curIndex + "");
                 gameObjTmp.transform.SetParent(contentObjTrans);
-                gameObjTmp.transform.localScale = new Vector3(1, 1, 1);
-                gameObjTmp.transform.localPosition = new Vector3(0, 0, 0);
+                gameObjTmp.transform.localScale = Vector3.one;
+                gameObjTmp.transform.localPosition = Vector3.zero;
                 skeletonGraphic = gameObjTmp.AddComponent<SkeletonGraphic>();
                 RectTransform rectTransform = (RectTransform)gameObjTmp.transform;
                 rectTransform.anchoredPosition = new Vector2(childIndex * (smallWH + widthOffset) + widthOffset + (smallWH / 2) - fScrollSumWidth / 2, 0);
@@ -1437,9 +1437,9 @@ public class PushAd {
 
                 GameObject bgObjTmp = new GameObject();
                 bgObjTmp.transform.SetParent(gameObjTmp.transform);
-                bgObjTmp.transform.localPosition = new Vector3(0, 0, 0);
+                bgObjTmp.transform.localPosition = Vector3.zero;
                 bgObjTmp.name = "Background";
-                bgObjTmp.transform.localScale = new Vector3(1, 1, 1);
+                bgObjTmp.transform.localScale = Vector3.one;
 
                 Image imgBgTmp = bgObjTmp.AddComponent<Image>();
                 imgBgTmp.type = Image.Type.Simple;
@@ -1578,10 +1578,10 @@ public class PushAd {
         if (null == closeObj) {
             closeObj = new GameObject();
             closeObj.transform.SetParent(pushadObj.transform);
-            closeObj.transform.localPosition = new Vector3(0, 0, 0);
+            closeObj.transform.localPosition = Vector3.zero;
             closeObj.name = "Close";
             closeObj.transform.SetAsLastSibling();
-            closeObj.transform.localScale = new Vector3(1, 1, 1);
+            closeObj.transform.localScale = Vector3.one;
 
             Button btnClose = closeObj.AddComponent<Button>();
             btnClose.onClick.AddListener(() => {
@@ -1638,10 +1638,10 @@ public class PushAd {
         if (null == privacyObj) {
             privacyObj = new GameObject();
             privacyObj.transform.SetParent(pushadObj.transform);
-            privacyObj.transform.localPosition = new Vector3(0, 0, 0);
+            privacyObj.transform.localPosition = Vector3.zero;
             privacyObj.name = "Privacy";
             privacyObj.transform.SetAsLastSibling();
-            privacyObj.transform.localScale = new Vector3(1, 1, 1);
+            privacyObj.transform.localScale = Vector3.one;
 
             Button btn = privacyObj.AddComponent<Button>();
             btn.onClick.AddListener(() => {
@@ -1699,10 +1699,10 @@ public class PushAd {
         if (null == playObj) {
             playObj = new GameObject();
             playObj.transform.SetParent(pushadObj.transform);
-            playObj.transform.localPosition = new Vector3(0, 0, 0);
+            playObj.transform.localPosition = Vector3.zero;
             playObj.name = "Play";
             playObj.transform.SetAsLastSibling();
-            playObj.transform.localScale = new Vector3(1, 1, 1);
+            playObj.transform.localScale = Vector3.one;
 
             Button btnPlay = playObj.AddComponent<Button>();
             btnPlay.onClick.AddListener(() => {
@@ -1760,10 +1760,10 @@ public class PushAd {
         if (null == playAnimObj) {
             playAnimObj = new GameObject();
             playAnimObj.transform.SetParent(pushadObj.transform);
-            playAnimObj.transform.localPosition = new Vector3(0, 0, 0);
+            playAnimObj.transform.localPosition = Vector3.zero;
             playAnimObj.name = "PlayAnim";
             playAnimObj.transform.SetAsLastSibling();
-            playAnimObj.transform.localScale = new Vector3(1, 1, 1);
+            playAnimObj.transform.localScale = Vector3.one;
         }
         playAnimObj.SetActive(false);
 
@@ -1983,8 +1983,8 @@ public class PushAd {
         string url = "file://" + rootPath + "/" + name;
         if (null == videoObj) {
             videoObj = new GameObject("windowEx");
-            videoObj.transform.localScale = new Vector3(1, 1, 1);
-            videoObj.transform.localPosition = new Vector3(0, 0, 0);
+            videoObj.transform.localScale = Vector3.one;
+            videoObj.transform.localPosition = Vector3.zero;
             Image imgTmp = videoObj.GetComponent<Image>();
             if (null != imgTmp) {
                 UnityEngine.Object.Destroy(imgTmp);
@@ -2164,8 +2164,8 @@ public class PushAd {
         texture.name = itorSmall.Current.Key;
         if (null == windowObj) {
             windowObj = new GameObject("window");
-            windowObj.transform.localScale = new Vector3(1, 1, 1);
-            windowObj.transform.localPosition = new Vector3(0, 0, 0);
+            windowObj.transform.localScale = Vector3.one;
+            windowObj.transform.localPosition = Vector3.zero;
             SkeletonGraphic skeletonGraphic = windowObj.AddComponent<SkeletonGraphic>();
             RectTransform rt = (RectTransform)windowObj.transform;
 
@@ -2211,9 +2211,9 @@ public class PushAd {
 
             GameObject bgObjTmp = new GameObject();
             bgObjTmp.transform.SetParent(windowObj.transform);
-            bgObjTmp.transform.localPosition = new Vector3(0, 0, 0);
+            bgObjTmp.transform.localPosition = Vector3.zero;
             bgObjTmp.name = "Background";
-            bgObjTmp.transform.localScale = new Vector3(1, 1, 1);
+            bgObjTmp.transform.localScale = Vector3.one;
 
             Image imgBgTmp = bgObjTmp.AddComponent<Image>();
             imgBgTmp.type = Image.Type.Simple;
