@@ -430,24 +430,24 @@ public class PushAd {
                                 int nLocalVersionSmall = (int)localVersionProp.Number;
                                 if (nHttpVersionSmall != nLocalVersionSmall) {
                                     //small
-                                    Json.JsonProperty vp = listHttp[i]["nameSmall"];
-                                    if (null == vp) {
+                                    Json.JsonProperty npSmall = listHttp[i]["nameSmall"];
+                                    if (null == npSmall) {
                                         Debug.LogError("data error!");
                                         return;
                                     }
-                                    if (!this.DownloadFile(vp.Value + ".atlas")) {
+                                    if (!this.DownloadFile(npSmall.Value + ".atlas")) {
                                         //parse failed
                                         Debug.LogError("download failed");
                                         return;
                                     }
 
-                                    if (!this.DownloadFile(vp.Value + ".json")) {
+                                    if (!this.DownloadFile(npSmall.Value + ".json")) {
                                         //parse failed
                                         Debug.LogError("download failed");
                                         return;
                                     }
 
-                                    if (!this.DownloadFile(vp.Value + ".png")) {
+                                    if (!this.DownloadFile(npSmall.Value + ".png")) {
                                         //parse failed
                                         Debug.LogError("download failed");
                                         return;
